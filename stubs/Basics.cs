@@ -116,12 +116,10 @@ namespace UnityEngine
         public float progress => isDone ? 1f : 0f;
     }
 
-    [AttributeUsage(AttributeTargets.Field)]
     public sealed class SerializeField : Attribute
     {
     }
 
-    [AttributeUsage(AttributeTargets.Field)]
     public sealed class HeaderAttribute : Attribute
     {
         public HeaderAttribute(string header)
@@ -129,12 +127,10 @@ namespace UnityEngine
         }
     }
 
-    [AttributeUsage(AttributeTargets.Field)]
     public sealed class SpaceAttribute : Attribute
     {
     }
 
-    [AttributeUsage(AttributeTargets.Class)]
     public sealed class RequireComponent : Attribute
     {
         public RequireComponent(Type requiredComponent, Type requiredComponent2 = null)

@@ -25,9 +25,8 @@ namespace UnityEngine
         private static bool IsNull(Object obj) => ReferenceEquals(obj, null) || obj._destroyed;
 
         /// <summary>
-        /// Copies the original's GameObject with its children under parent, and returns the copy of
-        /// original. Each component is made new and gets the public and [SerializeField] fields of
-        /// its original; references into the copied hierarchy point at their copies.
+        /// Copies the original's object tree under parent: each component is made new and gets the
+        /// public and [SerializeField] fields of its original, remapped into the copy.
         /// </summary>
         public static T Instantiate<T>(T original, Transform parent) where T : Object
         {
@@ -50,22 +49,12 @@ namespace UnityEngine
             return (T)copies[original];
         }
 
-        public static void Destroy(Object obj)
-        {
-            if (obj is GameObject gameObject)
-            {
-                gameObject.DestroyNow();
-            }
-            else
-            {
-                obj._destroyed = true;
-            }
-        }
+        public static void Destroy(Object obj) => ((GameObject)obj).DestroyNow();
 
         public static T FindObjectOfType<T>() where T : Component => FindObjectsOfType<T>().FirstOrDefault();
 
         /// <summary>
-        /// The components of type T on active objects of the scene, in the order they were made.
+        /// In the order their objects were made.
         /// </summary>
         public static T[] FindObjectsOfType<T>() where T : Component
             => SceneManager.Objects.Where(o => o.activeInHierarchy).SelectMany(o => o._components.OfType<T>()).ToArray();
@@ -77,9 +66,6 @@ namespace UnityEngine
         internal readonly List<Component> _components = new();
         private bool _activeSelf = true;
 
-        /// <summary>
-        /// A new active object at the root of the current scene.
-        /// </summary>
         public GameObject(string name)
         {
             this.name = name;
@@ -131,9 +117,6 @@ namespace UnityEngine
             return component;
         }
 
-        /// <summary>
-        /// Tells each component of this object and of its active children that it turned on or off.
-        /// </summary>
         internal void Broadcast(bool active)
         {
             foreach (Component component in _components.ToArray())
@@ -199,9 +182,6 @@ namespace UnityEngine
 
         public T GetComponent<T>() where T : class => _gameObject.GetComponent<T>();
 
-        /// <summary>
-        /// Called when the object turns active or inactive in the hierarchy.
-        /// </summary>
         internal virtual void OnActive(bool active)
         {
         }
