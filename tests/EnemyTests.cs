@@ -26,6 +26,7 @@ namespace Tests
         [Fact]
         public void TheGridMarchesACycleAndSpeedsUp()
         {
+            MoveShipAside();
             Transform container = Enemies[0].transform.parent;
             Run(1.5f);
             Assert.Equal(2.25f, container.position.x, 3);
@@ -42,7 +43,7 @@ namespace Tests
         [Fact]
         public void ABottomRowEnemyShootsDownFromOutsideTheGrid()
         {
-            Ship.transform.position = new Vector3(-9.2f, -4f, 0f);
+            MoveShipAside();
             Rigidbody2D shot = null;
             for (int frame = 0; frame < 200 && shot == null; frame++)
             {

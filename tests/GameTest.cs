@@ -37,6 +37,11 @@ namespace Tests
             }
         }
 
+        /// <summary>
+        /// Far left, where no enemy is above the ship and no enemy shot reaches it.
+        /// </summary>
+        protected void MoveShipAside() => Ship.transform.position = new Vector3(-9.2f, -4f, 0f);
+
         protected static void Fire()
         {
             Host.PressButton("Fire");

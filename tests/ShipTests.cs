@@ -38,8 +38,7 @@ namespace Tests
         [Fact]
         public void FiringTakesThePoolInTurnDropsShotsInFlightAndTimesOut()
         {
-            // Far left, where no enemy is above the ship.
-            Ship.transform.position = new Vector3(-9.2f, -4f, 0f);
+            MoveShipAside();
             List<Rigidbody2D> pool = Pool(Ship);
             Transform muzzle = Field<Transform>(Ship, "_bulletsStartPosition");
             Assert.Equal(2, pool.Count);
