@@ -34,6 +34,16 @@ namespace Tests
             Assert.Contains(18, Shooters());
             Assert.DoesNotContain(30, Shooters());
             Assert.Equal(35, Object.FindObjectsOfType<Enemy>().Length);
+
+            // A top-row enemy that is not a shooter dies as well, and leaves the shooters be.
+            for (int hit = 0; hit < 2; hit++)
+            {
+                Place(Pool(Ship)[hit], Enemies[6].transform.position.x, Enemies[6].transform.position.y);
+                Host.RunFrame();
+            }
+
+            Assert.False(Enemies[6].gameObject.activeSelf);
+            Assert.Equal(12, Shooters().Count);
         }
 
         [Fact]

@@ -150,8 +150,8 @@ namespace Core.Managers
                                                                    _enemiesSpawnContainer.DOMoveX(_enemiesSpawnContainer.transform.position.x - _movingEnemiesAxisX, _movingEnemiesDuration)
                                                                                         .OnComplete(() =>
                                                                                         {
-                                                                                            _enemiesSpawnContainer.DOMoveY(_enemiesSpawnContainer.transform.position.y - _movingEnemiesAxisY, _movingEnemiesDuration);
-                                                                                            FinishGameWhenExitRange();
+                                                                                            _enemiesSpawnContainer.DOMoveY(_enemiesSpawnContainer.transform.position.y - _movingEnemiesAxisY, _movingEnemiesDuration)
+                                                                                                                 .OnComplete(FinishGameWhenExitRange);
                                                                                         });
                                                                });
                                       });
@@ -198,7 +198,7 @@ namespace Core.Managers
 
             if (topIndex < 0)
             {
-                _indexesOfShotsAtEnemies.RemoveAt(currentIndex);
+                if (currentIndex >= 0) _indexesOfShotsAtEnemies.RemoveAt(currentIndex);
                 return;
             }
 
