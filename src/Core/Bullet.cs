@@ -50,7 +50,7 @@ namespace Core
         {
             GameObject gameObject = collision.gameObject;
 
-            if (gameObject.CompareTag("Enemy"))
+            if (gameObject.CompareTag(TagsUtility.Enemy))
             {
                 // Bullets whose object name contains "Variant" pass through enemies without
                 // effect.
@@ -84,7 +84,7 @@ namespace Core
                 }
             }
 
-            if (gameObject.CompareTag("Bullet"))
+            if (gameObject.CompareTag(TagsUtility.Bullet))
             {
                 if(gameObject.TryGetComponent(out SpriteRenderer spriteRenderer))
                 {

@@ -55,13 +55,13 @@ namespace Players
         private void OnTriggerEnter2D(Collider2D collision)
         {
             GameObject gameObject = collision.gameObject;
-            if (gameObject.CompareTag("Bullet"))
+            if (gameObject.CompareTag(TagsUtility.Bullet))
             {
                 TakeLives(_life);
                 gameObject.SetActive(false);
             }
 
-            if(gameObject.CompareTag("Enemy"))
+            if(gameObject.CompareTag(TagsUtility.Enemy))
             {
                 _gameplayManager.GameOver(true);
             }
